@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Rotate : MonoBehaviour
+{
+	public int rotationspeed;
+
+	public Rotate()
+	{
+		rotationspeed = 80;
+	}
+
+	public virtual void Update()
+	{
+		((Component)this).transform.Rotate(0, Time.deltaTime * rotationspeed, 0);
+	}
+}
