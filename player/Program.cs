@@ -14,6 +14,8 @@ static class Program {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.folder = Environment.GetEnvironmentVariable("SKRIPT_PREFS")
 			?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/.config/unity3d/quabeTix Games/Skript";
+		// Unity's runtime answers the home folder for the Personal folder on Linux, where the game keeps its songs
+		Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
 		string seed = Environment.GetEnvironmentVariable("SKRIPT_SEED");
 		if (seed != null) UnityEngine.Random.InitState(int.Parse(seed));
 		Engine.buildScene = Scenes.Build;

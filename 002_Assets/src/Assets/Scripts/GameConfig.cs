@@ -146,7 +146,7 @@ public class GameConfig : MonoBehaviour
         startGame = "Start Game";
         placeWord = "Place Word";
         exchangeTiles = "Exchange Tiles";
-        endTurn = "End Tturn";
+        endTurn = "End Turn";
         skipTurn = "Pass Turn";
         enterWord = "Enter Word";
         assistedMove = "Assisted Move";

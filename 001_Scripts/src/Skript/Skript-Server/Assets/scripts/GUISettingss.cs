@@ -44,9 +44,14 @@ public class GUISettingss : MonoBehaviour {
 		left = screenWidth / 2 - 480;
 		GameConfig.soundsVolume = Row(0, "Sound Effects", Mathf.RoundToInt(GameConfig.soundsVolume * 4), volumes) / 4f;
 		volumeBG = Row(1, "Music", Mathf.RoundToInt(volumeBG * 4), volumes) / 4f;
+		// A saved game holds the tiles of one language and the racks of its players: changing either starts a new game
 		int language = Row(2, "Language", selectionLanguage, languages);
-		if (language != selectionLanguage) selectionLanguage = language;
-		GameConfig.iPlayers = Row(3, "Players", GameConfig.iPlayers == 4 ? 1 : 0, new string[2] {"2", "4"}) == 1 ? 4 : 2;
+		int players = Row(3, "Players", GameConfig.iPlayers == 4 ? 1 : 0, new string[2] {"2", "4"}) == 1 ? 4 : 2;
+		if (language != selectionLanguage || players != GameConfig.iPlayers) {
+			selectionLanguage = language;
+			GameConfig.iPlayers = players;
+			GameConfig.ClearGameState();
+		}
 		GameConfig.isBotPlayer = Row(4, "Computer", GameConfig.isBotPlayer ? 1 : 0, onOff) == 1;
 		GameConfig.botLevel = Row(5, "Computer Level", GameConfig.botLevel, levels);
 		GameConfig.showControls = Row(6, "Show Controls", GameConfig.showControls ? 1 : 0, onOff) == 1;
