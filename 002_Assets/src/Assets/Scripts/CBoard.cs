@@ -217,7 +217,7 @@ public class CBoard : MonoBehaviour {
 		string wordPlaced = string.Empty;
 		bool setX = false;
 		
-		int wordIndex = UnityEngine.Random.Range(0, player.TilesPlacedCount - 1);
+		int wordIndex = 0;
 		int x1 = (int)placedTiles[wordIndex].BoardCoordinates.x;
 		int x2 = (int)placedTiles[wordIndex].BoardCoordinates.x;
 		int y1 = (int)placedTiles[wordIndex].BoardCoordinates.y;
@@ -230,13 +230,13 @@ public class CBoard : MonoBehaviour {
 			if (placedTiles[i].BoardCoordinates.x == placedTiles[i + 1].BoardCoordinates.x) {
 				if (y1 < placedTiles[i + 1].BoardCoordinates.y)
 					y1 = (int)placedTiles[i + 1].BoardCoordinates.y;
-				else
+				else if (y2 > placedTiles[i + 1].BoardCoordinates.y)
 					y2 = (int)placedTiles[i + 1].BoardCoordinates.y;
 				setX = true;
 			} else if (placedTiles[i].BoardCoordinates.y == placedTiles[i + 1].BoardCoordinates.y) {
 				if (x1 > placedTiles[i + 1].BoardCoordinates.x)
 					x1 = (int)placedTiles[i + 1].BoardCoordinates.x;
-				else
+				else if (x2 < placedTiles[i + 1].BoardCoordinates.x)
 					x2 = (int)placedTiles[i + 1].BoardCoordinates.x;
 				setX = false;
 			} else {
