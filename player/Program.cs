@@ -10,7 +10,6 @@ static class Program {
 	const float Settle = 3;
 
 	static void Main() {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.folder = Environment.GetEnvironmentVariable("SKRIPT_PREFS")
 			?? Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/.config/unity3d/quabeTix Games/Skript";
