@@ -6,8 +6,6 @@ using System.Reflection;
 using UnityEngine;
 
 static class Scenes {
-	static readonly string data = Path.Combine(AppContext.BaseDirectory, "Data");
-
 	public static void Build(string level) {
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
@@ -82,7 +80,7 @@ static class Scenes {
 	}
 
 	static void SetAsset(TextAssets assets, string field, string file) {
-		string path = Path.Combine(data, file);
+		string path = Path.Combine(Application.dataPath, file);
 		if (File.Exists(path)) typeof(TextAssets).GetField(field).SetValue(assets, new TextAsset(file, File.ReadAllBytes(path)));
 		else Console.WriteLine("Missing " + path + ": run tools/install.sh");
 	}

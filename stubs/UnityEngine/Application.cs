@@ -43,15 +43,15 @@ namespace UnityEngine {
 		public static string folder = ".";
 		static Dictionary<string, string> values;
 
-		static string File {
+		static string FileName {
 			get { return Path.Combine(folder, "prefs"); }
 		}
 
 		static string Get(string key) {
 			if (values == null) {
 				values = new Dictionary<string, string>();
-				if (System.IO.File.Exists(File))
-					foreach (string line in System.IO.File.ReadAllLines(File)) {
+				if (File.Exists(FileName))
+					foreach (string line in File.ReadAllLines(FileName)) {
 						string[] pair = line.Split('\t');
 						values[Uri.UnescapeDataString(pair[0])] = Uri.UnescapeDataString(pair[1]);
 					}
@@ -96,7 +96,7 @@ namespace UnityEngine {
 			StringBuilder lines = new StringBuilder();
 			foreach (KeyValuePair<string, string> pair in values)
 				lines.Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(pair.Value)).Append('\n');
-			System.IO.File.WriteAllText(File, lines.ToString());
+			File.WriteAllText(FileName, lines.ToString());
 		}
 	}
 
@@ -121,7 +121,7 @@ namespace UnityEngine {
 			this.url = url;
 			try {
 				if (url.StartsWith("file://")) {
-					bytes = System.IO.File.ReadAllBytes(url.Substring("file://".Length));
+					bytes = File.ReadAllBytes(url.Substring("file://".Length));
 					return;
 				}
 				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
