@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour {
         CreatePlayers(GameConfig.iPlayers, GameConfig.isBotPlayer, GameConfig.maxTilesInRack);
 
         if (GameConfig.loadGame) {
-            StartCoroutine(LoadGameState(GameConfig.CurrentGameState));
+            yield return StartCoroutine(LoadGameState(GameConfig.CurrentGameState));
         }
 
         StartCoroutine(BeginNewTurn(players[cntPlayerIndex]));
