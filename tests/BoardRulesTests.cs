@@ -84,12 +84,14 @@ public class BoardRulesTests {
 	}
 
 	// Each lay is "letters c r" across, or "letters c r down"; "rob" over the centre is played first for cases 4 and 5.
+	// A refused blank is a blank again.
 	[Theory]
 	[InlineData(1, "ro -1 0", "b 1 1")]
+	[InlineData(1, "e 1 1", "be 0 1 down")]
 	[InlineData(2, "r.b -1 0")]
 	[InlineData(2, "e 3 0", "rob -1 0")]
 	[InlineData(3, "rob 1 1")]
-	[InlineData(4, "be 3 3")]
+	[InlineData(4, "?e 3 3")]
 	[InlineData(5, "on 2 1 down")]
 	[InlineData(6, "bor -1 0")]
 	public void RefusedPlacementsSayWhyAndScoreNothing(int expected, params string[] lays) {
@@ -99,7 +101,9 @@ public class BoardRulesTests {
 			string[] parts = lay.Split(' ');
 			Lay(parts[0], int.Parse(parts[1]), int.Parse(parts[2]), parts.Length > 3);
 		}
+		CTile[] laid = Array.FindAll(placed, tile => tile != null && tile.Value == 0);
 		Assert.Equal(expected, Check());
 		Assert.Equal(score, player.Score);
+		Assert.All(laid, blank => Assert.Equal('?', blank.Letter));
 	}
 }

@@ -227,13 +227,13 @@ public class CBoard : MonoBehaviour {
 			setX = true;
 		
 		for (int i = 0; i < player.TilesPlacedCount - 1; i++) {
-			if (placedTiles[i].BoardCoordinates.x == placedTiles[i + 1].BoardCoordinates.x) {
+			if (placedTiles[i].BoardCoordinates.x == placedTiles[i + 1].BoardCoordinates.x && (i == 0 || setX)) {
 				if (y1 < placedTiles[i + 1].BoardCoordinates.y)
 					y1 = (int)placedTiles[i + 1].BoardCoordinates.y;
 				else if (y2 > placedTiles[i + 1].BoardCoordinates.y)
 					y2 = (int)placedTiles[i + 1].BoardCoordinates.y;
 				setX = true;
-			} else if (placedTiles[i].BoardCoordinates.y == placedTiles[i + 1].BoardCoordinates.y) {
+			} else if (placedTiles[i].BoardCoordinates.y == placedTiles[i + 1].BoardCoordinates.y && (i == 0 || !setX)) {
 				if (x1 > placedTiles[i + 1].BoardCoordinates.x)
 					x1 = (int)placedTiles[i + 1].BoardCoordinates.x;
 				else if (x2 < placedTiles[i + 1].BoardCoordinates.x)
@@ -438,6 +438,10 @@ public class CBoard : MonoBehaviour {
 		if (!this.IsFirstTurn && !calculatedScore) {
 			Debug.Log("PRE: " + left + " / MIDDLE: " + mid + " / POST: " + top);
 			if (!left && !mid && !top) {
+				// Change letter back to blank
+				for (int j = 0; j < tileBlankCount; j++) {
+					placedTiles[idBlank[j]].ChangeLetter(GameConfig.cBlankTile);
+				}
 				return 4;
 			}
 		}
