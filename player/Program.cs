@@ -61,8 +61,9 @@ static class Program {
 			Input.mousePosition = from;
 			Input.SetKey("mouse 0", true);
 			Engine.Frame();
-			for (int i = 1; i <= 10; i++) {
-				Input.mousePosition = from + (to - from) * (i / 10f);
+			// at a person's pace: a second of game time, so tiles that slide back reach their places
+			for (int i = 1; i <= 30; i++) {
+				Input.mousePosition = from + (to - from) * (i / 30f);
 				Engine.Frame();
 			}
 			Input.SetKey("mouse 0", false);

@@ -15,7 +15,8 @@ static class Scenes {
 			GameObject loading = new GameObject("loading");
 			Script<Rotate>(loading);
 			GameObject splash = new GameObject("Splash");
-			splash.AddComponent<AudioSource>().clip = new AudioClip { name = "intro" };
+			// the intro plays for a few seconds, as under Unity, while the Splash makes its checks
+			splash.AddComponent<AudioSource>().clip = new AudioClip { name = "intro", length = 3 };
 			Script<PlayIntroSound>(splash).loading = loading;
 			GameObject music = new GameObject("BackgroundMusic");
 			music.AddComponent<AudioSource>().clip = new AudioClip { name = "music" };
