@@ -31,7 +31,7 @@ public class PlayTests {
 	public void RackIsRearrangedByDraggingAndRightClickOrEscapeTakeTilesBack() {
 		string output = new Play().Run("wait 5; drag r0 r3; board; drag r3 -1,0; drag r4 0,0; rclick 0,0; board; key Escape; board");
 		string[] rows = output.Split('\n').Where(line => line.StartsWith("  0 ")).ToArray();
-		Assert.Contains("Player 1: r0=J8 r1=B3 r2=R1 r3=E1", output);
+		Assert.Contains("Player 1: r0=B3 r1=J8 r2=R1 r3=E1", output);
 		Assert.Equal("  0  . . . . . . e . . . . . . . .", rows[1]);
 		Assert.Equal("  0  . . . . . . . . . . . . . . .", rows[2]);
 	}
@@ -47,7 +47,7 @@ public class PlayTests {
 	[Fact]
 	public void GameEndsWhenEveryoneHasPassedTwiceAndRacksAreDeducted() {
 		string jib = "drag r2 -1,0; drag r5 0,0; drag r1 1,0; key Return";
-		string output = new Play().Run("wait 5; click Settings; click 29; click Game; wait 2; " + jib + "; key P; key P; key P; board; key P; gui");
+		string output = new Play().Run("wait 5; click Settings; click 30; click Game; wait 2; " + jib + "; key P; key P; key P; board; key P; gui");
 		int rack = Regex.Matches(output, @"r\d=[A-Z?](\d+)").TakeLast(7).Sum(m => int.Parse(m.Groups[1].Value));
 		Assert.Equal(24 - rack, Score(output, "Player 1"));
 		Assert.Equal(0, Score(output, "Computer"));
@@ -72,6 +72,18 @@ public class PlayTests {
 		Assert.Equal(10, Score(after.Substring(0, after.IndexOf("New Game")), "Player 1"));
 		Assert.Equal(0, Score(after, "Player 1"));
 		Assert.EndsWith("  0  . . . . . . . . . . . . . . .", after.Substring(0, after.LastIndexOf("\n -1 ")));
+	}
+
+	// Two players at one machine (the second keeps the name "Computer"): after ROB it is the second player's turn,
+	// and after a new start the second player lays B and W from their own rack: "bow", 3 + 1 + 4.
+	[Fact]
+	public void ResumedGameGoesOnWithThePlayerWhoseTurnWasSaved() {
+		Play play = new Play();
+		play.Run("wait 5; click Settings; click 30; click Game; " + Rob);
+		string output = play.Run("wait 6; drag r3 0,1; drag r0 0,-1; key Return; gui");
+		Assert.Contains("Label \"Your turn Computer\\nYour turn Player 1\"", output);
+		Assert.Equal(8, Score(output, "Computer"));
+		Assert.Equal(10, Score(output, "Player 1"));
 	}
 
 	[Fact]

@@ -43,15 +43,17 @@ public class ScreensTests {
 	[Fact]
 	public void SettingsShapeTheNextGameAndStayAfterQuit() {
 		Play play = new Play();
-		string game = play.Run("wait 5; click Settings; click German; click 27; click 29; click Medium; click 45; key Backspace; type X; click Game; gui; board");
-		string settings = play.Run("wait 5; board; click Settings; gui");
+		string game = play.Run("wait 5; click Settings; click Japanese; click 28; click 30; click Medium; click 46; key Backspace; type X; click Game; gui; board");
+		string settings = play.Run("wait 5; board; click Settings; gui; click Instructions; gui");
 		Assert.Contains("Label \"Player X: 0\"", game);
 		Assert.Contains("Label \"Player 4: 0\"", game);
-		Assert.True(RackFromTileSet(game, "de"));
-		Assert.True(RackFromTileSet(settings, "de"));
-		foreach (string chosen in new[] { "German\" (640,180 120x40)", "4\" (520,230 120x40)", "Off\" (400,280 120x40)", "Medium\" (520,330 120x40)" })
+		Assert.True(RackFromTileSet(game, "jp"));
+		Assert.True(RackFromTileSet(settings, "jp"));
+		foreach (string chosen in new[] { "Japanese\" (880,180 120x40)", "4\" (520,230 120x40)", "Off\" (400,280 120x40)", "Medium\" (520,330 120x40)" })
 			Assert.Contains(chosen + " selected", settings);
 		Assert.Contains("TextField \"Player X\"", settings);
+		// the instructions have no Japanese: they open in English
+		Assert.Contains("SelectionGrid \"English flag\" (460,740 60x60) selected", settings);
 	}
 
 	// Each tile of the current rack is a letter of the language's tile set, with its value.
@@ -97,7 +99,7 @@ public class ScreensTests {
 		Play play = new Play();
 		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
 		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "Scroll\t0\n");
-		string output = play.Run("wait 3; gui; wait 3; gui");
+		string output = play.Run("wait 5; gui; wait 3; gui");
 		Assert.Contains("Label \"Your turn Player 1\"", output.Substring(0, output.LastIndexOf("\n1 ")));
 		Assert.Contains("Label \"\"", Last(output));
 	}

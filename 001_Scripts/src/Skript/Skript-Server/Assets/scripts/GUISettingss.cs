@@ -10,19 +10,20 @@ public class GUISettingss : MonoBehaviour {
 	public GUISkin skinrest;
 	public GUIStyle CustomText;
 	private static string[] languageCodes = new string[6] {"en", "fr", "de", "it", "pt", "es"};
-	private string[] languages = new string[6] {"English", "French", "German", "Italian", "Portuguese", "Spanish"};
+	// The game's languages, as GameConfig.Start gives their codes
+	private static string[] gameCodes = new string[7] {"en", "fr", "de", "it", "jp", "pt", "es"};
+	private string[] languages = System.Enum.GetNames(typeof(GameConfig.Languages));
 	private string[] volumes = new string[5] {"0%", "25%", "50%", "75%", "100%"};
 	private string[] levels = new string[3] {"Easy", "Medium", "Hard"};
 	private string[] onOff = new string[2] {"Off", "On"};
 	private int left;
 
-	// The language of the instructions, and of the game's tiles and dictionary through GameConfig.lang.
+	// The language of the instructions: the game's language (GameConfig.lang), English where they have none.
 	public static int selectionLanguage {
 		get {
 			int index = System.Array.IndexOf(languageCodes, GameConfig.lang);
 			return index < 0 ? 0 : index;
 		}
-		set { GameConfig.lang = languageCodes[value]; }
 	}
 
 	void OnGUI () {
@@ -45,10 +46,11 @@ public class GUISettingss : MonoBehaviour {
 		GameConfig.soundsVolume = Row(0, "Sound Effects", Mathf.RoundToInt(GameConfig.soundsVolume * 4), volumes) / 4f;
 		volumeBG = Row(1, "Music", Mathf.RoundToInt(volumeBG * 4), volumes) / 4f;
 		// A saved game holds the tiles of one language and the racks of its players: changing either starts a new game
-		int language = Row(2, "Language", selectionLanguage, languages);
+		int current = System.Array.IndexOf(gameCodes, GameConfig.lang);
+		int language = Row(2, "Language", current, languages);
 		int players = Row(3, "Players", GameConfig.iPlayers == 4 ? 1 : 0, new string[2] {"2", "4"}) == 1 ? 4 : 2;
-		if (language != selectionLanguage || players != GameConfig.iPlayers) {
-			selectionLanguage = language;
+		if (language != current || players != GameConfig.iPlayers) {
+			GameConfig.lang = gameCodes[language];
 			GameConfig.iPlayers = players;
 			GameConfig.ClearGameState();
 		}
