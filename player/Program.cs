@@ -8,6 +8,8 @@ using UnityEngine;
 
 static class Program {
 	const float Settle = 3;
+	// a drag at a person's pace, so tiles that slide back reach their places
+	const float DragTime = 1;
 
 	static void Main() {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -61,9 +63,9 @@ static class Program {
 			Input.mousePosition = from;
 			Input.SetKey("mouse 0", true);
 			Engine.Frame();
-			// at a person's pace: a second of game time, so tiles that slide back reach their places
-			for (int i = 1; i <= 30; i++) {
-				Input.mousePosition = from + (to - from) * (i / 30f);
+			int frames = Mathf.RoundToInt(DragTime / Engine.step);
+			for (int i = 1; i <= frames; i++) {
+				Input.mousePosition = from + (to - from) * ((float)i / frames);
 				Engine.Frame();
 			}
 			Input.SetKey("mouse 0", false);
