@@ -29,11 +29,13 @@ public class PlayTests {
 
 	[Fact]
 	public void RackIsRearrangedByDraggingAndRightClickOrEscapeTakeTilesBack() {
-		string output = new Play().Run("wait 5; drag r0 r3; board; drag r3 -1,0; drag r4 0,0; rclick 0,0; board; key Escape; board");
+		// at the end, a click on the computer's first tile, on its rack beside the screen, which is not the player's to take
+		string output = new Play().Run("wait 5; drag r0 r3; board; drag r3 -1,0; drag r4 0,0; rclick 0,0; board; key Escape; board; tap 24,-9; gui");
 		string[] rows = output.Split('\n').Where(line => line.StartsWith("  0 ")).ToArray();
 		Assert.Contains("Player 1: r0=B3 r1=J8 r2=R1 r3=E1", output);
 		Assert.Equal("  0  . . . . . . e . . . . . . . .", rows[1]);
 		Assert.Equal("  0  . . . . . . . . . . . . . . .", rows[2]);
+		Assert.DoesNotContain("Place tiles inside the board", output);
 	}
 
 	[Fact]
@@ -57,9 +59,10 @@ public class PlayTests {
 
 	[Fact]
 	public void AssistedMovePlaysForThePlayer() {
-		string output = new Play().Run("wait 5; click Assisted Move; gui");
+		// the first help comes with the E already on the board: it plays with the other tiles, and is refused
+		string output = new Play().Run("wait 5; drag r0 0,0; click Assisted Move; click Assisted Move; gui");
 		Assert.True(Score(output, "Player 1") > 0);
-		Assert.Contains("Your turn Player 1\\nYour turn Computer", output);
+		Assert.Contains("Your turn Player 1\\nWord not found\\nYour turn Computer", output);
 	}
 
 	[Fact]

@@ -163,15 +163,16 @@ public class CBoard : MonoBehaviour {
 	}
 	
 	public int GetWordMult(CTile[] placedTiles) {
+		int mult = 1;
 		for (int i = 0; i < placedTiles.Length; i++) {
 			if (placedTiles[i] != null) {
 				if (this.tripleWordHT.ContainsKey(placedTiles[i].BoardCoordinates))
-					return 3;
+					mult *= 3;
 				else if (this.doubleWordHT.ContainsKey(placedTiles[i].BoardCoordinates))
-					return 2;
+					mult *= 2;
 			}
 		}
-		return 1;
+		return mult;
 	}
 	
 	public bool CheckForAdjacentTiles(Vector2 tileCoordinates) {
@@ -354,7 +355,7 @@ public class CBoard : MonoBehaviour {
 				tempIndex = 0;
 				for (int i = 0; i < oldArray.Length; i++) {
 					if (oldArray[i] == GameConfig.cBlankTile) {
-						placedTiles[idBlank[tempIndex]].ChangeLetter(resolvedWord[i]);
+						this.GetTileAt(setX ? new Vector2(x1, y1 - i) : new Vector2(x1 + i, y1)).ChangeLetter(resolvedWord[i]);
 						tempIndex++;
 					}
 				}

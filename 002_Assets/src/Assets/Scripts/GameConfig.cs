@@ -168,10 +168,6 @@ public class GameConfig : MonoBehaviour
         wordBuilding = "Word must use a tile on the board";
         emptyBag = "The tiles bag is empty";
 
-        if (isBotPlayer)
-            names[1] = "Computer";
-
-
         if (CurrentGameState != splitChar.ToString())
             loadGame = true;
         else
@@ -204,6 +200,9 @@ public class GameConfig : MonoBehaviour
             showMessages = showGameplayMessages;
             scrollMessages = enableScrollingMessages;
         }
+
+        if (isBotPlayer)
+            names[1] = "Computer";
     }
 
     public static void SaveGameState(int turns, int cntPlayerIndex, CPlayer[] players, Hashtable tiles)

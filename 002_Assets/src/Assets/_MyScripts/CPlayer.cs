@@ -424,7 +424,7 @@ public class CPlayer : MonoBehaviour {
 		CTrieNode w = wordManager.TrieDictionary.Root;
 		
 		for (int i = 0; i < maxTilesInRack; i++) {
-			if(rackTiles[i] != null){
+			if(rackTiles[i] != null && rackTiles[i].GetComponent<CTile>().IsActiveToDrag){
 				whole_tiles.Add(rackTiles[i].GetComponent<CTile>().Letter);
 			}
 		}

@@ -29,6 +29,7 @@ public class GameManager : MonoBehaviour {
     public bool assistedGameMove;
 
     public float exchangeWaitTime = 3.0f;
+    private float exchangeWaitTimeSet;
     public float beginTurnWaitTime = 0.5f;
 
     public bool suppressPlayerLogs = true;
@@ -78,8 +79,9 @@ public class GameManager : MonoBehaviour {
         isCntPlayerExchanging  = false;
         cntPlayerIndex         = 0;
         turnCount              = 0;
+        exchangeWaitTimeSet    = exchangeWaitTime;
 
-        StartCoroutine(CreateGameSet(GameConfig.lang));
+        yield return StartCoroutine(CreateGameSet(GameConfig.lang));
 
         while (!WordManager.dictdone) {
             yield return null;
@@ -101,11 +103,11 @@ public class GameManager : MonoBehaviour {
             if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)) {
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                if (Physics.Raycast(ray, out hit, 10.0f)) {
+                if (Physics.Raycast(ray, out hit, 10.0f) && hit.collider.GetComponent<CTile>() != null) {
                     GameObject o = hit.collider.gameObject;
                     CTile tile   = o.GetComponent<CTile>();
 
-                    if (Input.GetMouseButtonDown(0)) {
+                    if (Input.GetMouseButtonDown(0) && (tile.IsActiveToDrag || tile.IsActiveToMove)) {
                         players[cntPlayerIndex].DraggedTileObj = o;
                         board.RemoveTempTile(tile);
 
@@ -558,7 +560,7 @@ public class GameManager : MonoBehaviour {
 
         turnCount++;
         GameConfig.turns = turnCount;
-        exchangeWaitTime = 3.0f;
+        exchangeWaitTime = exchangeWaitTimeSet;
         isCntPlayerPlacingWord = false;
         isCntPlayerExchanging  = false;
 
@@ -626,7 +628,7 @@ public class GameManager : MonoBehaviour {
                 }
             }
             
-            if (otherPlayer != player || (otherPlayer == player && PlayersSkippedTwice())) {
+            if (otherPlayer != player || (otherPlayer == player && !player.IsRackEmpty)) {
                 otherPlayer.Score -= tilesValueSum;
                 if (otherPlayer.Score < 0) {
                     otherPlayer.Score = 0;
