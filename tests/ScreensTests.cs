@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -84,14 +85,30 @@ public class ScreensTests {
 		Play play = new Play();
 		string songs = Path.Combine(play.Folder, "Library/Application Support/quabeTix Games/Skript/Songs");
 		Directory.CreateDirectory(songs);
-		File.WriteAllText(Path.Combine(songs, "songs.txt"), "Morning,Band,20\nEvening,Band,30");
+		File.WriteAllText(Path.Combine(songs, "songs.txt"), "Morning,Band,20\nEvening,Band,30\nNight,Band,25");
 		foreach (string song in new[] { "Morning", "Evening" })
 			File.WriteAllBytes(Path.Combine(songs, song + ".ogg"), System.Text.Encoding.ASCII.GetBytes("OggS " + song).Select(b => (byte)~b).ToArray());
 		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
 		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "VolumeBG\t0.5\n");
-		string output = play.Run("wait 40");
-		Assert.Equal(2, Regex.Matches(output, "Sound: BackgroundMusic plays Temp.ogg at volume 0.5").Count);
+		// Night was never saved: after Morning and Evening, the two play again
+		string output = play.Run("wait 70");
+		Assert.Equal(3, Regex.Matches(output, "Sound: BackgroundMusic plays Temp.ogg at volume 0.5").Count);
 		Assert.False(File.Exists(Path.Combine(songs, "Temp.ogg")));
+	}
+
+	// The list ends with a new line: its last line is empty and is no song.
+	[Fact]
+	public void MusicFromTheServerIsSavedAndPlaysOn() {
+		Play play = new Play();
+		play.Serve(new Dictionary<string, string> { { "http://www.baknogames.example/audio/skripturl.txt", "http://www.baknogames.example/audio/" },
+			{ "http://www.baknogames.example/audio/skriptsongs.txt", "Morning,Band,10\n" }, { "http://www.baknogames.example/audio/Morning.ogg", "OggS Morning" } });
+		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
+		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "VolumeBG\t0.5\n");
+		string output = play.Run("wait 40");
+		string songs = Path.Combine(play.Folder, "Library/Application Support/quabeTix Games/Skript/Songs");
+		Assert.Contains("Sound: BackgroundMusic plays Morning.ogg at volume 0.5", output);
+		Assert.Contains("Sound: BackgroundMusic plays Temp.ogg at volume 0.5", output);
+		Assert.Equal(System.Text.Encoding.ASCII.GetBytes("OggS Morning").Select(b => (byte)~b), File.ReadAllBytes(Path.Combine(songs, "Morning.ogg")));
 	}
 
 	[Fact]

@@ -248,10 +248,10 @@ public class PlayIntroSound : MonoBehaviour {
 					yield return new WaitForSeconds(.1f);
 				}
 			if (String.IsNullOrEmpty(url.error)) {
-				File.WriteAllBytes("Skript.app/Contents/Data.zip",url.bytes);
+				File.WriteAllBytes(Application.dataPath + "/Data.zip",url.bytes);
 			}
 			else print("Error");
-			messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
+			if (String.IsNullOrEmpty(url.error)) messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating=false;
 			yield return new WaitForSeconds(2);
 		}
@@ -270,7 +270,7 @@ public class PlayIntroSound : MonoBehaviour {
 				File.WriteAllBytes(nour,url.bytes);
 			}
 			else print("Error");
-			messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
+			if (String.IsNullOrEmpty(url.error)) messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating=false;
 			yield return new WaitForSeconds(2);
 		}

@@ -222,6 +222,16 @@ public class BackgroundMusic : MonoBehaviour
 	
 		//GET THE LINES FROM THE FILE THAT CONTAIN THE MUSIC INFORMATION
 		string[] songLines = songs.Split("\n"[0]);
+		//START THE LIST OVER ONCE EVERY SONG THAT CAN BE PLAYED HAS BEEN PLAYED
+		if (!Array.Exists(songLines, playable))
+			((System.Collections.CollectionBase)playedSongs).Clear();
+
+		if (!Array.Exists(songLines, playable))
+		{
+			status = "failed";
+			yield break;
+		}
+
 		//CHOOSE A RANDOM LINE
 		string songLine = songLines[UnityEngine.Random.Range(0, songLines.Length)];
 		//GET THE LINE INFORMATION
@@ -229,7 +239,7 @@ public class BackgroundMusic : MonoBehaviour
 		string songName = songParts[0].Replace(" ", string.Empty);
 		songfilename = songName + ext;
 		
-		while (played(songLine) || offline && !File.Exists(songspath + separator + songfilename))
+		while (!playable(songLine))
 		{
 			songLine = songLines[UnityEngine.Random.Range(0, songLines.Length)];
 			songParts = songLine.Split(","[0]);
@@ -304,6 +314,14 @@ public class BackgroundMusic : MonoBehaviour
 				_played = true;
 	
 		return _played;
+	}
+
+	//A LINE CAN BE PLAYED IF IT WAS NOT PLAYED YET, HAS ALL ITS INFORMATION AND, OFFLINE, ITS SONG IS SAVED
+	public virtual bool playable(string songLine)
+	{
+		string[] songParts = songLine.Split(","[0]);
+
+		return !played(songLine) && songParts.Length >= 3 && !(offline && !File.Exists(songspath + separator + songParts[0].Replace(" ", string.Empty) + ext));
 	}
 
 	public virtual IEnumerator SaveSong()

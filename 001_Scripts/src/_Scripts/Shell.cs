@@ -29,9 +29,11 @@ public class Shell : MonoBehaviour
 		Process shellp;
 
 		shellp = Shell.shellp(filename, arguments);
+		shellp.BeginErrorReadLine();
 		string s = shellp.StandardOutput.ReadToEnd();
 
 		shellp.WaitForExit();
+		shellp.Dispose();
 
 		return s;
 	}

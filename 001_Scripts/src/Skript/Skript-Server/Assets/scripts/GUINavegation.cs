@@ -78,9 +78,9 @@ public class GUINavegation : MonoBehaviour {
 
 		string output;
 		if (Application.platform == RuntimePlatform.OSXPlayer) {
-			if ( File.Exists("Skript.app/Contents/Data.zip") ) {
-				output = Shell.shell("unzip", "-od Skript.app/Contents Skript.app/Contents/Data.zip");
-				File.Delete("Skript.app/Contents/Data.zip");
+			if ( File.Exists(Application.dataPath + "/Data.zip") ) {
+				output = Shell.shell("unzip", "-od \"" + Application.dataPath + "\" \"" + Application.dataPath + "/Data.zip\"");
+				File.Delete(Application.dataPath + "/Data.zip");
 			}
 		}
 		if (Application.platform == RuntimePlatform.WindowsPlayer) {
@@ -90,9 +90,9 @@ public class GUINavegation : MonoBehaviour {
 			string pathToZipFile = pathToGame + @"\Data\Data.zip";
 			string extractTemp = pathToGame + @"\Data\Temp";
 			string directoryExtractTo = Application.dataPath;
-			if (File.Exists(directoryExtractTo + "/Data.zip")) {
+			if (File.Exists(pathToZipFile)) {
 				if (File.Exists(directoryExtractTo + "/Update.vbs")) File.Delete(directoryExtractTo + "/Update.vbs");
-				StreamWriter sw = File.CreateText("Data\\Update.vbs");
+				StreamWriter sw = File.CreateText(directoryExtractTo + "/Update.vbs");
 				sw.WriteLine("pathToZipFile = \"" + pathToZipFile + "\"");
 				sw.WriteLine("extractTemp = \"" + extractTemp + "\"");
 				sw.WriteLine("extractTo = \"" + pathToGame + "\"");
@@ -111,8 +111,8 @@ public class GUINavegation : MonoBehaviour {
 				sw.WriteLine("objTarget.CopyHere objSource, intOptions");
 				sw.WriteLine("oUnzipFSO.DeleteFolder(extractTemp)");
 				sw.Close();
-				output = Shell.shell("cscript.exe", "Data/Update.vbs");
-				File.Delete(directoryExtractTo + "/Data.zip");
+				output = Shell.shell("cscript.exe", "\"" + directoryExtractTo + "/Update.vbs\"");
+				File.Delete(pathToZipFile);
 				File.Delete(directoryExtractTo + "/Update.vbs");
 			}
 		}
