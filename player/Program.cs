@@ -26,7 +26,7 @@ static class Program {
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
 			try {
 				Run(line.Trim());
-			} catch (FormatException) {
+			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 				Console.WriteLine("Cannot read: " + line);
 			}
 		}
