@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 // Runs the console player as a player does: commands on its standard input, what it prints returned.
 // Each Play has its own preferences and home folders, so runs and tests keep their own.
@@ -25,11 +26,18 @@ class Play {
 		using (Process player = Process.Start(start)) {
 			player.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
 			player.StandardInput.Close();
-			System.Threading.Tasks.Task<string> output = player.StandardOutput.ReadToEndAsync();
+			Task<string> output = player.StandardOutput.ReadToEndAsync();
 			// a player that hangs is stopped, and what it printed is returned
 			if (!player.WaitForExit(120000)) player.Kill(true);
 			return output.Result;
 		}
+	}
+
+	// A browser in the runs that follow: it notes each address it is given in the file "opened", then runs the shell lines given.
+	public void Browser(string then = "") {
+		string browser = Path.Combine(Folder, "xdg-open");
+		File.WriteAllText(browser, "#!/bin/sh\necho \"$@\" >> \"$(dirname \"$0\")/opened\"\n" + then);
+		File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
 	}
 
 	// The web, for the runs that follow: a proxy on this machine answers the URLs given and 404 to the others.

@@ -6,6 +6,9 @@ using Xunit;
 
 // The screens beside the board, through the console player; preferences are written as the game writes them.
 public class ScreensTests {
+	// where the game keeps its songs on Linux, in the home folder
+	const string Songs = "Library/Application Support/quabeTix Games/Skript/Songs";
+
 	static string Last(string output) {
 		return output.Substring(output.LastIndexOf("\n1 "));
 	}
@@ -24,9 +27,7 @@ public class ScreensTests {
 	[Fact]
 	public void AboutLinksAndBuyNowOpenTheBrowser() {
 		Play play = new Play();
-		string browser = Path.Combine(play.Folder, "xdg-open");
-		File.WriteAllText(browser, "#!/bin/sh\necho \"$@\" >> \"$(dirname \"$0\")/opened\"\n");
-		File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+		play.Browser();
 		play.Run("wait 5; click About; click Website; click Email; click Blog; click Buy Now");
 		Assert.Equal(new[] { "http://www.quabetix.example/", "mailto:info@quabetix.example?subject=Skript", "http://www.quabetix.example/Blog/index.html",
 			"https://www.paypal.com/cgi-bin/webscr?cmd=_s-xclick&hosted_button_id=PAYPAL_BUTTON_ID" }, File.ReadAllLines(Path.Combine(play.Folder, "opened")));
@@ -83,7 +84,7 @@ public class ScreensTests {
 	[Fact]
 	public void MusicPlaysSongsSavedBeforeWhenOfflineAtTheMusicVolume() {
 		Play play = new Play();
-		string songs = Path.Combine(play.Folder, "Library/Application Support/quabeTix Games/Skript/Songs");
+		string songs = Path.Combine(play.Folder, Songs);
 		Directory.CreateDirectory(songs);
 		File.WriteAllText(Path.Combine(songs, "songs.txt"), "Morning,Band,20\nEvening,Band,30\nNight,Band,25");
 		foreach (string song in new[] { "Morning", "Evening" })
@@ -105,7 +106,7 @@ public class ScreensTests {
 		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
 		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "VolumeBG\t0.5\n");
 		string output = play.Run("wait 40");
-		string songs = Path.Combine(play.Folder, "Library/Application Support/quabeTix Games/Skript/Songs");
+		string songs = Path.Combine(play.Folder, Songs);
 		Assert.Contains("Sound: BackgroundMusic plays Morning.ogg at volume 0.5", output);
 		Assert.Contains("Sound: BackgroundMusic plays Temp.ogg at volume 0.5", output);
 		Assert.Equal(System.Text.Encoding.ASCII.GetBytes("OggS Morning").Select(b => (byte)~b), File.ReadAllBytes(Path.Combine(songs, "Morning.ogg")));

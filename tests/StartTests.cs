@@ -18,9 +18,7 @@ public class StartTests {
 	public void SplashOpensTheDownloadPageOfANewMajorVersion() {
 		Play play = new Play();
 		play.Serve(new Dictionary<string, string> { { "http://www.vendor.example/Skript/downloads/mayorversion.txt", "8" } });
-		string browser = Path.Combine(play.Folder, "xdg-open");
-		File.WriteAllText(browser, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/opened\"\nhead -c 200000 /dev/zero >&2\n");
-		File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+		play.Browser("head -c 200000 /dev/zero >&2\n");
 		string output = play.Run("wait 2; click Download New Version; wait 2; gui");
 		Assert.Equal("http://www.vendor.example/Skript/downloads/Linux/Skript.zip\n", File.ReadAllText(Path.Combine(play.Folder, "opened")));
 		Assert.Contains("Label \"Your turn Player 1\"", output);

@@ -249,9 +249,9 @@ public class PlayIntroSound : MonoBehaviour {
 				}
 			if (String.IsNullOrEmpty(url.error)) {
 				File.WriteAllBytes(Application.dataPath + "/Data.zip",url.bytes);
+				messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			}
 			else print("Error");
-			if (String.IsNullOrEmpty(url.error)) messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating=false;
 			yield return new WaitForSeconds(2);
 		}
@@ -268,9 +268,9 @@ public class PlayIntroSound : MonoBehaviour {
 				Pathway = Regex.Replace(Pathway, "/", "\\");
 				string nour = Pathway+"\\Data\\Data.zip";
 				File.WriteAllBytes(nour,url.bytes);
+				messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			}
 			else print("Error");
-			if (String.IsNullOrEmpty(url.error)) messageString="Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating=false;
 			yield return new WaitForSeconds(2);
 		}

@@ -224,12 +224,14 @@ public class BackgroundMusic : MonoBehaviour
 		string[] songLines = songs.Split("\n"[0]);
 		//START THE LIST OVER ONCE EVERY SONG THAT CAN BE PLAYED HAS BEEN PLAYED
 		if (!Array.Exists(songLines, playable))
+		{
 			((System.Collections.CollectionBase)playedSongs).Clear();
 
-		if (!Array.Exists(songLines, playable))
-		{
-			status = "failed";
-			yield break;
+			if (!Array.Exists(songLines, playable))
+			{
+				status = "failed";
+				yield break;
+			}
 		}
 
 		//CHOOSE A RANDOM LINE

@@ -352,11 +352,9 @@ public class CBoard : MonoBehaviour {
 			if (wordManager.SearchWord(wordMain)) {
 				// Change letters of the blank tiles in the placed tiles array
 				char[] resolvedWord = wordMain.ToCharArray();
-				tempIndex = 0;
 				for (int i = 0; i < oldArray.Length; i++) {
 					if (oldArray[i] == GameConfig.cBlankTile) {
 						this.GetTileAt(setX ? new Vector2(x1, y1 - i) : new Vector2(x1 + i, y1)).ChangeLetter(resolvedWord[i]);
-						tempIndex++;
 					}
 				}
 				wordPlaced = wordMain;
