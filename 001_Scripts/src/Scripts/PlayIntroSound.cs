@@ -29,7 +29,7 @@ public class PlayIntroSound : MonoBehaviour {
 	[NonSerialized]
 	public static bool allchecks=false;
 	private bool updating=false;
-	private object upgprogress=null;
+	private float upgprogress=0f;
 	public GameObject loading;
 	public GUISkin skinrest;
 	
@@ -310,8 +310,8 @@ public class PlayIntroSound : MonoBehaviour {
 	    if (updating==true) {
 	    	GUI.Label(new Rect(Screen.width/2-50, Camera.main.pixelRect.height-70, 200, 20), "Updating the Game...");
 	    	GUI.Button(new Rect(Screen.width/2-105, Camera.main.pixelRect.height-50, 210, 20), string.Empty);
-	    	if ((float)upgprogress<0.05f) upgprogress = 0.05f;
-	    	GUI.Button(new Rect(Screen.width/2-100, Camera.main.pixelRect.height-45, 200*((float)(upgprogress)), 10), string.Empty);
+	    	if (upgprogress<0.05f) upgprogress = 0.05f;
+	    	GUI.Button(new Rect(Screen.width/2-100, Camera.main.pixelRect.height-45, 200*upgprogress, 10), string.Empty);
 	    }
 	    GUI.skin.label.alignment = TextAnchor.UpperLeft;
 	}

@@ -39,7 +39,7 @@ public class BackgroundMusic : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(((Component)transform).gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 	}
 
 	public virtual void Start()
@@ -127,13 +127,13 @@ public class BackgroundMusic : MonoBehaviour
 	
 		while (true)
 		{
-			if (song != string.Empty && ((Component)this).audio.clip.isReadyToPlay && status == "downloading")
+			if (song != string.Empty && audio.clip.isReadyToPlay && status == "downloading")
 			{
 				yield return new WaitForSeconds(3 * Time.timeScale);
 		
 				if (GUISettingss.volumeBG > 0)
 				{
-					((Component)this).audio.Play();
+					audio.Play();
 					status = "playing";
 			
 					yield return new WaitForSeconds(tduration * Time.timeScale);
@@ -149,7 +149,7 @@ public class BackgroundMusic : MonoBehaviour
 	public virtual void Update()
 	{
 		if (Application.loadedLevelName == "Settings")
-			((Component)this).audio.volume = GUISettingss.volumeBG;
+			audio.volume = GUISettingss.volumeBG;
 	}
 
 	public virtual IEnumerator GetSongsInfo()
@@ -225,7 +225,7 @@ public class BackgroundMusic : MonoBehaviour
 		//START THE LIST OVER ONCE EVERY SONG THAT CAN BE PLAYED HAS BEEN PLAYED
 		if (!Array.Exists(songLines, playable))
 		{
-			((System.Collections.CollectionBase)playedSongs).Clear();
+			playedSongs.Clear();
 
 			if (!Array.Exists(songLines, playable))
 			{
@@ -253,7 +253,7 @@ public class BackgroundMusic : MonoBehaviour
 		playedSongs.Add(songLine);
 	
 		if (songLines.Length == playedSongs.length)
-			((System.Collections.CollectionBase)playedSongs).Clear();
+			playedSongs.Clear();
 
 		song = songParts[0];
 	
@@ -297,13 +297,13 @@ public class BackgroundMusic : MonoBehaviour
 	
 		//SET THE AUDIO CLIP ACCORDING TO THE FILE TYPE
 		if (ext == ".mp3")
-			((Component)this).audio.clip = www.GetAudioClip(false, true, AudioType.MPEG);
+			audio.clip = www.GetAudioClip(false, true, AudioType.MPEG);
 		else if (ext == ".ogg")
-			((Component)this).audio.clip = www.GetAudioClip(false, true, AudioType.OGGVORBIS);
+			audio.clip = www.GetAudioClip(false, true, AudioType.OGGVORBIS);
 		else
 			yield break;
 	
-		((Component)this).audio.volume = GUISettingss.volumeBG;
+		audio.volume = GUISettingss.volumeBG;
 		status = "downloading";
 	}
 

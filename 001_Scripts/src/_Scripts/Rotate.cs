@@ -12,6 +12,6 @@ public class Rotate : MonoBehaviour
 
 	public virtual void Update()
 	{
-		((Component)this).transform.Rotate(0, Time.deltaTime * rotationspeed, 0);
+		transform.Rotate(0, Time.deltaTime * rotationspeed, 0);
 	}
 }

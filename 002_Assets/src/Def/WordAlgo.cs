@@ -269,7 +269,7 @@ public class WordManager
         {
             if (reader.IsStartElement("tile"))
             {
-                inputAlphabet.Append(reader.GetAttribute("letter").ToString());
+                inputAlphabet.Append(reader.GetAttribute("letter"));
             }
         }
         char[] alphabet = inputAlphabet.ToString().ToCharArray();
