@@ -69,11 +69,11 @@ public class MessageDisplayer : MonoBehaviour
 
     void OnGUI()
     {
-        if (Screen.width < 1280)
+        if (Screen.width < GUISettingss.widthLimit)
         {
-            GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(0, new Vector3(0f, 1f, 0f)), new Vector3(1f * Screen.width / 1280f, 1f * Screen.width / 1280f, 1));
-            maxwidth = 1280;
-            maxheight = (1280 * Screen.height / Screen.width);
+            GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(0, new Vector3(0f, 1f, 0f)), new Vector3(1f * Screen.width / GUISettingss.widthLimit, 1f * Screen.width / GUISettingss.widthLimit, 1));
+            maxwidth = GUISettingss.widthLimit;
+            maxheight = (GUISettingss.widthLimit * Screen.height / Screen.width);
         }
         else
         {

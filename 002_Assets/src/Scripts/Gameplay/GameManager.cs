@@ -190,13 +190,13 @@ public class GameManager : MonoBehaviour {
     }
 
     private void OnGUI() {
-        if (Screen.width < 1280) {
+        if (Screen.width < GUISettingss.widthLimit) {
             GUI.matrix = Matrix4x4.TRS(Vector3.zero, 
                                        Quaternion.AngleAxis(0, new Vector3(0, 1, 0)), 
-                                       new Vector3(1.0f * Screen.width / 1280.0f, 1.0f * Screen.width/1280.0f, 1.0f)
+                                       new Vector3(1.0f * Screen.width / GUISettingss.widthLimit, 1.0f * Screen.width/GUISettingss.widthLimit, 1.0f)
                                        );
-            maxwidth    = 1280f;
-            maxheight   = 1280 * Screen.height / Screen.width;
+            maxwidth    = GUISettingss.widthLimit;
+            maxheight   = GUISettingss.widthLimit * Screen.height / Screen.width;
         } else {
             maxwidth    = Screen.width;
             maxheight   = Screen.height;
