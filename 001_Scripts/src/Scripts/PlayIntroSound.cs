@@ -23,9 +23,9 @@ public class PlayIntroSound : MonoBehaviour {
 	[NonSerialized]
 	public static object previousversion=null;
 	[NonSerialized]
-	public static object mayorversion=null;
+	public static object majorversion=null;
 	[NonSerialized]
-	public static object publmayorversion=null;
+	public static object publmajorversion=null;
 	[NonSerialized]
 	public static bool allchecks=false;
 	private bool updating=false;
@@ -45,8 +45,8 @@ public class PlayIntroSound : MonoBehaviour {
 		}
 		gameversion = "2.1.0.0";
 		publishedversion = gameversion;
-		mayorversion = "7";
-		publmayorversion = mayorversion;
+		majorversion = "7";
+		publmajorversion = majorversion;
 		GUIAbout.coincharged = false;
 		GameConfig.soundsVolume = PlayerPrefs.GetFloat("VolumeFX", 1f);
 		GUISettingss.volumeBG = PlayerPrefs.GetFloat("VolumeBG", 0f);
@@ -230,7 +230,7 @@ public class PlayIntroSound : MonoBehaviour {
 		url = new WWW("http://www.vendor.example/Skript/downloads/mayorversion.txt");
 		yield return url;
 		if (String.IsNullOrEmpty(url.error)) {
-			publmayorversion = url.text;
+			publmajorversion = url.text;
 		}
 		if (Application.platform==RuntimePlatform.OSXPlayer) {
 			url = new WWW("http://www.vendor.example/Skript/downloads/preversion.txt");
@@ -239,7 +239,7 @@ public class PlayIntroSound : MonoBehaviour {
 				previousversion = url.text;
 			}
 		}
-		if (!Equals(publishedversion, gameversion) && Equals(publmayorversion, mayorversion) && Application.platform==RuntimePlatform.OSXPlayer) {
+		if (!Equals(publishedversion, gameversion) && Equals(publmajorversion, majorversion) && Application.platform==RuntimePlatform.OSXPlayer) {
 			updating=true;
 			upgprogress = 0f;
 			url = new WWW("http://www.vendor.example/Skript/downloads/Data.zip");
@@ -255,7 +255,7 @@ public class PlayIntroSound : MonoBehaviour {
 			updating=false;
 			yield return new WaitForSeconds(2);
 		}
-		if (!Equals(publishedversion, gameversion) && Equals(publmayorversion, mayorversion) && Application.platform==RuntimePlatform.WindowsPlayer) {
+		if (!Equals(publishedversion, gameversion) && Equals(publmajorversion, majorversion) && Application.platform==RuntimePlatform.WindowsPlayer) {
 			updating=true;
 			upgprogress = 0f;
 			url = new WWW("http://www.vendor.example/Skript/downloads/WData.zip");
@@ -302,7 +302,7 @@ public class PlayIntroSound : MonoBehaviour {
     	GUI.skin=skinrest;
     	GUI.skin.label.alignment = TextAnchor.UpperCenter;
 	    GUI.Label(new Rect((screenWidth/2)-200, screenHeight-180, 400, 50), messageString);
-	    if (!Equals(publmayorversion, mayorversion) && GUI.Button(new Rect(screenWidth/2-120, screenHeight-80, 240, 60), "Download New Version")) {
+	    if (!Equals(publmajorversion, majorversion) && GUI.Button(new Rect(screenWidth/2-120, screenHeight-80, 240, 60), "Download New Version")) {
 			if (Application.platform==RuntimePlatform.OSXPlayer) Application.OpenURL("http://www.vendor.example/Skript/downloads/MacOSX/Skript.zip");
 			if (Application.platform==RuntimePlatform.WindowsPlayer) Application.OpenURL("http://www.vendor.example/Skript/downloads/Windows/Skript.zip");
 			if (Application.platform==RuntimePlatform.LinuxPlayer) Shell.shell("xdg-open", "http://www.vendor.example/Skript/downloads/Linux/Skript.zip");			

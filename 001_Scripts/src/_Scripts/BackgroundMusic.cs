@@ -21,7 +21,7 @@ public class BackgroundMusic : MonoBehaviour
 	string ext;
 	string audioURL;
 	string songsURL;
-	string gameNname;
+	string gameName;
 
 	public BackgroundMusic()
 	{
@@ -34,7 +34,7 @@ public class BackgroundMusic : MonoBehaviour
 		//A FILE THAT CONTAINS ALL THE SONGS IN THE LIST
 		songsURL = "http://www.baknogames.example/audio/skriptsongs.txt";
 		//CHANGE THIS TO THE APPLICATION NAME
-		gameNname = "Skript";
+		gameName = "Skript";
 	}
 
 	public virtual void Awake()
@@ -47,7 +47,7 @@ public class BackgroundMusic : MonoBehaviour
 		//SET THE MUSIC LOCATION ACCORDING TO EACH PLATFORM
 		if (Application.platform == RuntimePlatform.OSXEditor)
 		{
-			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameNname + "/Songs";
+			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameName + "/Songs";
 
 			if (!Directory.Exists(songspath))
 				Directory.CreateDirectory(songspath);
@@ -58,7 +58,7 @@ public class BackgroundMusic : MonoBehaviour
 
 		if (Application.platform == RuntimePlatform.OSXPlayer)
 		{
-			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameNname + "/Songs";
+			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameName + "/Songs";
 
 			if (!Directory.Exists(songspath))
 				Directory.CreateDirectory(songspath);
@@ -66,7 +66,7 @@ public class BackgroundMusic : MonoBehaviour
 
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			songspath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library/Caches") + "/" + gameNname + "/Songs";
+			songspath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Library/Caches") + "/" + gameName + "/Songs";
 
 			if (!Directory.Exists(songspath))
 				Directory.CreateDirectory(songspath);
@@ -92,7 +92,7 @@ public class BackgroundMusic : MonoBehaviour
 
 		if (Application.platform == RuntimePlatform.LinuxPlayer)
 		{
-			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameNname + "/Songs";
+			songspath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "/Library/Application Support/" + "quabeTix Games/" + gameName + "/Songs";
 
 			if (!Directory.Exists(songspath))
 				Directory.CreateDirectory(songspath);

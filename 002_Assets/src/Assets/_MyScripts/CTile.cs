@@ -41,7 +41,7 @@ public class CTile : MonoBehaviour {
 	}
 
 	//speed of the animated translations
-	public float TranslationCoefficiet{
+	public float TranslationCoefficient{
 		get { return this.fKt; }
 		set { this.fKt = value; }
 	}

@@ -144,7 +144,7 @@ public class CTileBag : MonoBehaviour {
 	public void SetTilesTranslationIndex(float Kt){
 		foreach(GameObject t in tiles)
 		{
-			t.GetComponent<CTile>().TranslationCoefficiet = Kt;
+			t.GetComponent<CTile>().TranslationCoefficient = Kt;
 		}
 	}
 }
