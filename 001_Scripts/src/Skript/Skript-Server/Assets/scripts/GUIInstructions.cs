@@ -71,7 +71,4 @@ public class GUIInstructions : MonoBehaviour {
 		GUI.Label(new Rect(0, 0, 950, textheight[languageSelected]), instructions, CustomTextBox);
 		GUI.EndScrollView();
 	}
-	
-	void Main () {
-	}
 }

@@ -117,7 +117,4 @@ public class GUINavegation : MonoBehaviour {
 			}
 		}
 	}
-
-	void Main () {
-	}
 }
