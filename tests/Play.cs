@@ -33,6 +33,12 @@ class Play {
 		}
 	}
 
+	// Preferences for the runs that follow, as the game writes them: a key, a tab and a value a line.
+	public void Prefs(string lines) {
+		Directory.CreateDirectory(Path.Combine(Folder, "prefs"));
+		File.WriteAllText(Path.Combine(Folder, "prefs", "prefs"), lines);
+	}
+
 	// A browser in the runs that follow: it notes each address it is given in the file "opened", then runs the shell lines given.
 	public void Browser(string then = "") {
 		string browser = Path.Combine(Folder, "xdg-open");

@@ -76,8 +76,7 @@ public class ScreensTests {
 	[InlineData("es")]
 	public void EachLanguageDealsFromItsOwnTileSet(string language) {
 		Play play = new Play();
-		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
-		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "Language\t" + language + "\n");
+		play.Prefs("Language\t" + language + "\n");
 		Assert.True(RackFromTileSet(play.Run("wait 6; board"), language));
 	}
 
@@ -89,8 +88,7 @@ public class ScreensTests {
 		File.WriteAllText(Path.Combine(songs, "songs.txt"), "Morning,Band,20\nEvening,Band,30\nNight,Band,25");
 		foreach (string song in new[] { "Morning", "Evening" })
 			File.WriteAllBytes(Path.Combine(songs, song + ".ogg"), System.Text.Encoding.ASCII.GetBytes("OggS " + song).Select(b => (byte)~b).ToArray());
-		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
-		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "VolumeBG\t0.5\n");
+		play.Prefs("VolumeBG\t0.5\n");
 		// Night was never saved: after Morning and Evening, the two play again
 		string output = play.Run("wait 70");
 		Assert.Equal(3, Regex.Matches(output, "Sound: BackgroundMusic plays Temp.ogg at volume 0.5").Count);
@@ -103,8 +101,7 @@ public class ScreensTests {
 		Play play = new Play();
 		play.Serve(new Dictionary<string, string> { { "http://www.baknogames.example/audio/skripturl.txt", "http://www.baknogames.example/audio/" },
 			{ "http://www.baknogames.example/audio/skriptsongs.txt", "Morning,Band,10\n" }, { "http://www.baknogames.example/audio/Morning.ogg", "OggS Morning" } });
-		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
-		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "VolumeBG\t0.5\n");
+		play.Prefs("VolumeBG\t0.5\n");
 		string output = play.Run("wait 40");
 		string songs = Path.Combine(play.Folder, Songs);
 		Assert.Contains("Sound: BackgroundMusic plays Morning.ogg at volume 0.5", output);
@@ -115,8 +112,7 @@ public class ScreensTests {
 	[Fact]
 	public void WithoutScrollingEachMessageGoesAfterThreeSeconds() {
 		Play play = new Play();
-		Directory.CreateDirectory(Path.Combine(play.Folder, "prefs"));
-		File.WriteAllText(Path.Combine(play.Folder, "prefs", "prefs"), "Scroll\t0\n");
+		play.Prefs("Scroll\t0\n");
 		string output = play.Run("wait 5; gui; wait 3; gui");
 		Assert.Contains("Label \"Your turn Player 1\"", output.Substring(0, output.LastIndexOf("\n1 ")));
 		Assert.Contains("Label \"\"", Last(output));
